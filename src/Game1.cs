@@ -143,13 +143,13 @@ namespace Sound
             VertexPositionTexture[] verts = new VertexPositionTexture[4];
 
             verts[0] = new VertexPositionTexture(
-                    new Vector3(-1, 1, 0), new Vector2(0, 1));
+                    new Vector3(-1, 1, 0), new Vector2(0, 0));
             verts[1] = new VertexPositionTexture(
-                    new Vector3(1, 1, 0), new Vector2(1, 1));
+                    new Vector3(1, 1, 0), new Vector2(1, 0));
             verts[2] = new VertexPositionTexture(
-                        new Vector3(-1, -1, 0), new Vector2(0,0));
+                        new Vector3(-1, -1, 0), new Vector2(0,1));
             verts[3] = new VertexPositionTexture(
-                        new Vector3(1, -1, 0), new Vector2(1, 0));
+                        new Vector3(1, -1, 0), new Vector2(1, 1));
 
             return verts;
         }
