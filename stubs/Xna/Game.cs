@@ -19,12 +19,12 @@ namespace Microsoft.Xna.Framework
         // Calls Update and Draw about 60 times a second until Exit has been called.
         public void Run()
         {
+            Stopwatch clock = Stopwatch.StartNew();
             int width = graphics.PreferredBackBufferWidth, height = graphics.PreferredBackBufferHeight;
             graphics.GraphicsDevice = GraphicsDevice = new GraphicsDevice(width, height);
             Window = new GameWindow { ClientBounds = new Rectangle { Width = width, Height = height } };
             Initialize();
 
-            Stopwatch clock = Stopwatch.StartNew();
             for (int frame = 1; !exiting; frame++)
             {
                 Update(new GameTime(clock.Elapsed));
