@@ -27,8 +27,9 @@ namespace Microsoft.Xna.Framework
 
             for (int frame = 1; !exiting; frame++)
             {
-                Update(new GameTime(clock.Elapsed));
-                Draw(new GameTime(clock.Elapsed));
+                GameTime time = new GameTime(clock.Elapsed);
+                Update(time);
+                Draw(time);
                 TimeSpan wait = TimeSpan.FromSeconds(frame / 60.0) - clock.Elapsed;
                 if (wait > TimeSpan.Zero)
                 {
