@@ -57,6 +57,7 @@ namespace Sound
             noiseFx = Content.Load<Effect>("postfx");
 
             music = Content.Load<Song>("song");
+            MediaPlayer.IsVisualizationEnabled = true;
             MediaPlayer.Play(music);
 
             // The quad, declaration and target need the graphics device, which exists only after

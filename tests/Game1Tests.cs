@@ -61,7 +61,6 @@ namespace Sound.Tests
         [Fact]
         public void Start_Makes200ParticlesAtTheStart()
         {
-            // That the song is loaded and started, the Draw test with a loud song shows.
             TestGame game = new TestGame(0);
             game.BeforeUpdate = g =>
             {
@@ -81,7 +80,7 @@ namespace Sound.Tests
                 g.Particles[0].Position = new Vector2(500, 400);
                 g.Particles[1].Position = new Vector2(1100, 850);
                 g.Particles[2].Position = new Vector2(-60, -60);
-                // back is the screen's size, so it is not yet wholly past the left and top edges.
+                // back is screen-sized, so not yet wholly past the edges.
                 g.Particles[3].Texture = g.Field<Texture2D>("back");
                 g.Particles[3].Position = new Vector2(-500, -400);
             };

@@ -37,19 +37,21 @@ namespace Microsoft.Xna.Framework.Media
         static Song song;
         static readonly Stopwatch clock = new Stopwatch();
 
+        public static bool IsVisualizationEnabled { get; set; }
+
         public static void Play(Song song)
         {
             MediaPlayer.song = song;
             clock.Restart();
         }
 
-        // Fills Samples with the song's samples from the play position on; zeros once it has ended.
+        // Fills Samples with the song's samples from the play position on, while visualization is enabled.
         public static void GetVisualizationData(VisualizationData visualizationData)
         {
             long position = (long)(clock.Elapsed.TotalSeconds * song.sampleRate);
             for (int i = 0; i < visualizationData.Samples.Length; i++)
             {
-                visualizationData.Samples[i] = position + i < song.samples.Length ? song.samples[position + i] : 0;
+                visualizationData.Samples[i] = IsVisualizationEnabled && position + i < song.samples.Length ? song.samples[position + i] : 0;
             }
         }
     }
