@@ -1,5 +1,5 @@
-// A stand-in for the XNA Framework 3.1, written for this program's calls: it loads textures from
-// name.png, effects from name.fx and songs from name.wav under RootDirectory beside the program.
+// A stand-in for the XNA Framework 3.1: it loads textures from name.png, effects from name.fx and
+// songs from name.wav under RootDirectory beside the program.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// A stand-in for the XNA Framework 3.1, written for this program's calls: it knows only the
-// techniques, passes and parameters that its .fx source declares, and runs no shader.
+// A stand-in for the XNA Framework 3.1: it knows only the techniques, passes and parameters that
+// its .fx source declares, and runs no shader.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// A stand-in for the XNA Framework 3.1, written for this program's calls: no window is opened.
+// A stand-in for the XNA Framework 3.1: no window is opened.
 using System;
 using System.Diagnostics;
 using System.Threading;

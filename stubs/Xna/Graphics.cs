@@ -1,5 +1,4 @@
-// A stand-in for the XNA Framework 3.1, written for this program's calls: it keeps what the calls
-// set and draws nothing.
+// A stand-in for the XNA Framework 3.1: it keeps what the calls set and draws nothing.
 using System;
 
 namespace Microsoft.Xna.Framework.Graphics

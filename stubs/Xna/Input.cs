@@ -1,5 +1,5 @@
-// A stand-in for the XNA Framework 3.1, written for this program's calls: Backspace typed in the
-// program's console is the game pad's Back button.
+// A stand-in for the XNA Framework 3.1: Backspace typed in the program's console is the game pad's
+// Back button.
 using System;
 
 namespace Microsoft.Xna.Framework.Input

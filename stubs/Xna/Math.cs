@@ -1,4 +1,4 @@
-// A stand-in for the XNA Framework 3.1, written for this program's calls.
+// A stand-in for the XNA Framework 3.1.
 using System;
 
 namespace Microsoft.Xna.Framework

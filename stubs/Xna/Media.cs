@@ -1,5 +1,5 @@
-// A stand-in for the XNA Framework 3.1, written for this program's calls: no sound is played, but
-// the song's clock runs and its samples are read with NAudio.
+// A stand-in for the XNA Framework 3.1: no sound is played, but the song's clock runs and its
+// samples are read with NAudio.
 using System.Diagnostics;
 using NAudio.Wave;
 
