@@ -78,7 +78,7 @@ namespace Sound
             ppTDSB = CreateDepthStencil(ppt);
         }
 
-        private void aPpT()
+        private void ApplyPostProcess()
         {
             // Runs after the back buffer is restored, so this clears the screen, not the
             // post-process target whose texture is sampled next.
@@ -279,7 +279,7 @@ namespace Sound
             graphics.GraphicsDevice.SetRenderTarget(0, null);
             graphics.GraphicsDevice.DepthStencilBuffer = depthStencilBuffer;
 
-            aPpT();
+            ApplyPostProcess();
 
             base.Draw(gameTime);
         }
