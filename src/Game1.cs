@@ -29,8 +29,8 @@ namespace Sound
         float rotation = 0.004f;
 
         Effect noiseFx;
-        RenderTarget2D ppt;
-        DepthStencilBuffer ppTDSB;
+        RenderTarget2D postProcessTarget;
+        DepthStencilBuffer postProcessDepthStencil;
         float shift = 0;
         float elapsed = 0;
 
@@ -71,11 +71,11 @@ namespace Sound
 
             // Sized from the preferred back buffer, 1024x768, so it matches the screen the quad
             // covers.
-            ppt = new RenderTarget2D(graphics.GraphicsDevice,
+            postProcessTarget = new RenderTarget2D(graphics.GraphicsDevice,
                                                     graphics.PreferredBackBufferWidth,
                                                     graphics.PreferredBackBufferHeight, 1,
                                                     graphics.GraphicsDevice.DisplayMode.Format);
-            ppTDSB = CreateDepthStencil(ppt);
+            postProcessDepthStencil = CreateDepthStencil(postProcessTarget);
         }
 
         private void ApplyPostProcess()
@@ -86,7 +86,7 @@ namespace Sound
                                           Color.Black, 1.0f, 0);
 
             noiseFx.CurrentTechnique = noiseFx.Techniques["PerlinNoise"];
-            noiseFx.Parameters["xTexture"].SetValue(ppt.GetTexture());
+            noiseFx.Parameters["xTexture"].SetValue(postProcessTarget.GetTexture());
             noiseFx.Parameters["xShift"].SetValue(shift);
             noiseFx.Parameters["offset"].SetValue(offset);
             // Split grows with loudness: offset 0.057 gives 0.0007 + 0.019, about 0.0197.
@@ -255,11 +255,11 @@ namespace Sound
         {
             base.GraphicsDevice.Clear(Color.Black);
 
-            graphics.GraphicsDevice.SetRenderTarget(0, ppt);
+            graphics.GraphicsDevice.SetRenderTarget(0, postProcessTarget);
             // Keeps the device's own depth buffer so it can be put back after drawing into the
             // target.
             DepthStencilBuffer depthStencilBuffer = graphics.GraphicsDevice.DepthStencilBuffer;
-            graphics.GraphicsDevice.DepthStencilBuffer = ppTDSB;
+            graphics.GraphicsDevice.DepthStencilBuffer = postProcessDepthStencil;
 
             spriteBatch.Begin();
 
