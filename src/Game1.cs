@@ -23,7 +23,7 @@ namespace Sound
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
         Texture2D sprite, back, shade, logo;
-        Random rmd;
+        Random random;
 
         List<Particle> Particles = new List<Particle>();
         float rotation = 0.004f;
@@ -48,7 +48,7 @@ namespace Sound
             graphics.PreferredBackBufferWidth = 1024;
             graphics.IsFullScreen = true;
 
-            rmd = new Random();
+            random = new Random();
 
         }
 
@@ -122,10 +122,10 @@ namespace Sound
                 Particle partcl;
                 // Weight is Next(10,50)/50, a range of 0.2 to 0.98, added to Y each update as a
                 // steady downward drift.
-                partcl = new Particle(sprite, new Vector2(50, 50), (rmd.Next(10, 50) / 50.0f), new Color((byte)(rmd.Next(255)), (byte)(rmd.Next(255)), (byte)(rmd.Next(255))));
+                partcl = new Particle(sprite, new Vector2(50, 50), (random.Next(10, 50) / 50.0f), new Color((byte)(random.Next(255)), (byte)(random.Next(255)), (byte)(random.Next(255))));
                 // Integer division: Next(40) is 0..39, so both components are always 0 here; the
                 // value is overwritten every Update anyway.
-                partcl.Velocity = new Vector2(rmd.Next(40)/40, rmd.Next(40)/40);
+                partcl.Velocity = new Vector2(random.Next(40)/40, random.Next(40)/40);
                 Particles.Add(partcl);
             }
         }
@@ -171,7 +171,7 @@ namespace Sound
             // Shift advances by 0.003 plus a random 0 to 0.09 each update and wraps back into
             // 0..1.
             shift += 0.003f;
-            shift += rmd.Next(10) / 100.0f;
+            shift += random.Next(10) / 100.0f;
             if (shift >= 1)
             {
                 shift -= 1;
@@ -184,11 +184,11 @@ namespace Sound
 
             foreach (Particle partcl in Particles)
             {
-                partcl.Velocity = new Vector2(rmd.Next(10, 50) * 0.5f, rmd.Next(10, 50) * 0.5f);
+                partcl.Velocity = new Vector2(random.Next(10, 50) * 0.5f, random.Next(10, 50) * 0.5f);
 
                 // Each update the velocity gets a fresh random speed of 5 to 24.5 per axis,
                 // rotated by the shared angle plus up to 19 degrees of jitter.
-                Matrix matrix = Matrix.CreateRotationY(MathHelper.ToRadians(rmd.Next(20) + rotation));
+                Matrix matrix = Matrix.CreateRotationY(MathHelper.ToRadians(random.Next(20) + rotation));
                 Vector3 velocity3D = new Vector3(partcl.Velocity.X, 0, partcl.Velocity.Y);
                 velocity3D = Vector3.Transform(velocity3D, matrix);
                 partcl.Velocity = new Vector2(velocity3D.X, velocity3D.Z);
