@@ -224,14 +224,14 @@ namespace Sound
                 this.Exit();
             }
 
-            VisualizationData temp = new VisualizationData();
-            MediaPlayer.GetVisualizationData(temp);
+            VisualizationData visualizationData = new VisualizationData();
+            MediaPlayer.GetVisualizationData(visualizationData);
             float sum = 0.0f;
             // Averages every fifth sample, 0 to 245, so only indices below 250 are read; Samples
             // must hold at least 246 entries.
             for (int i = 0; i < 50; i++)
             {
-                sum += temp.Samples[5 * i];
+                sum += visualizationData.Samples[5 * i];
             }
 
             sum /= 50;
